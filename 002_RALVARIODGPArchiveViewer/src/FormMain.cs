@@ -509,7 +509,7 @@ namespace RALVARIO.DGPArchiveViewer
                 listitem.ImageIndex = (item.IsImport) ? 3 : 2;
                 listitem.SubItems[0].Text = listitem.Name;
                 listitem.SubItems[1].Text = Path.GetExtension(item.FileName);
-                listitem.SubItems[2].Text = item.CreateDate.ToString("yyyy/MM/dd hh:mm:ss");
+                listitem.SubItems[2].Text = item.CreateDate.ToString("yyyy/MM/dd HH:mm:ss");
                 listitem.SubItems[3].Text = item.IndexFileName;
                 listitem.SubItems[4].Text = item.ContainerFileName;
                 listitem.SubItems[5].Text = string.Format("0x{0:X}", item.Offset);
