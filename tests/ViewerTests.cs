@@ -207,6 +207,13 @@ public class ViewerTests : IDisposable
         Assert.True(File.Exists(Path.Combine(game, "data0000.backup")));
         Assert.Contains("更新：readme.txt", logs.Single());
         Assert.Equal("", Data["readme.txt"].ExternalFile);
+        Assert.Equal("DGPファイルの保存　索引：1、格納：1、内部：1", Status);
+
+        // The entry behind the resized one has moved, and is exported from where it now lies.
+        Assert.Equal(4u + 15, Data[@"ui\fonts\main.gfx"].Offset);
+        string dirOut = GameFolder.NewDir();
+        ClosingDialogs(() => Call("ExportFiles", new List<DGPFileInfoDisp> { Data[@"ui\fonts\main.gfx"] }, game, Tree.Nodes[0].FullPath, dirOut));
+        Assert.Equal(next, File.ReadAllBytes(Path.Combine(dirOut, "ui", "fonts", "main.gfx")));
     }
 
     [Fact]

@@ -782,14 +782,14 @@ namespace RALVARIO.DGPArchiveViewer
 
             //DGP登録
             StringBuilder log = new StringBuilder();
-            // The order is fixed: build temp files, replace the installed files, then refresh the
-            // view so new sizes and icons show.
+            // The order is fixed: build temp files, replace the installed files, then rebuild the
+            // view from the saved files so new sizes, offsets and icons show.
             SortedList<string, string> newfiles = SaveDGPFiles(_dgpIndexes, volumes, this.PathGame, log);
 
             //ファイルの置換
             UpdateDGPFiles(newfiles, log);
 
-            this.UpdateView();
+            this.CreateView(this.PathGame);
 
             //格納ファイル数
             int count_file = volumes.Keys.Count;
@@ -800,9 +800,10 @@ namespace RALVARIO.DGPArchiveViewer
                 count_update += volumes[item].Keys.Count;
             }
 
+            // newfiles holds every rebuilt container and its index, so the rest are indexes.
             toolStripStatusLabel1.Text =
                 string.Format("DGPファイルの保存　索引：{0:n0}、格納：{1:n0}、内部：{2:n0}",
-                newfiles.Keys.Count, count_file, count_update);
+                newfiles.Keys.Count - count_file, count_file, count_update);
 
 
             SystemSounds.Asterisk.Play();
