@@ -68,21 +68,23 @@ public class ConvertOdsTests
     {
         string ods = WriteOds(
             Sheet("Menu1",
-                Row(C(P("KEY")), C(P("SOURCE")), C(P("TRANSLATION"))),
+                "<table:table-header-rows>" + Row(C(P("KEY")), C(P("SOURCE")), C(P("TRANSLATION"))) + "</table:table-header-rows>",
                 Row(C(P("k1")), C(P("Hello")), C(P("こんにちは"))),
                 Row(C(P("k2")), C(P("Same")), C(P("Same"))),
                 Row(C(P("k3")), C(P("Only"))),
                 Row(C(P("#comment")), C(P("ignored"))),
                 Row(C(""), C(P("dropped")), C(P("x"))),
                 Row(C(P("k4")), C(P("line1", "line2")), C("", 1020)),
-                Row(C(P("k5")), C(P("S"), 2), C(P("T")))),
+                Row(C(P("k5")), C(P("S"), 2), C(P("T"))),
+                Row(C(P("k6")), C(P("R"))).Replace("<table:table-row>", "<table:table-row table:number-rows-repeated=\"2\">"),
+                Row(C(P("k7")), C(P("M")), "<table:covered-table-cell/>", C(P("note")))),
             Sheet("A", Row(C(P("h"))), Row(C(P("a")), C(P("b")))),
             Sheet("Sheet 1", Row(C(P("h"))), Row(C(P("a")), C(P("b")))));
 
         string outDir = Convert(ods);
 
         Assert.Equal(new[] { "Menu1.txt" }, Array.ConvertAll(Directory.GetFiles(outDir), Path.GetFileName));
-        Assert.Equal(new[] { "k1\tこんにちは", "k2\tSame", "k3\tOnly", "#", "#comment", "#", "k4\tline1\\nline2", "k5\tS" },
+        Assert.Equal(new[] { "k1\tこんにちは", "k2\tSame", "k3\tOnly", "#", "#comment", "#", "k4\tline1\\nline2", "k5\tS", "k6\tR", "k6\tR", "k7\tM" },
             File.ReadAllLines(Path.Combine(outDir, "Menu1.txt"), Encoding.UTF8));
     }
 

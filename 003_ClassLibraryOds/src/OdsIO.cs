@@ -23,9 +23,11 @@ namespace ClassLibraryOds
         public string ElementSheet { get; set; }
         public string ElementRow { get; set; }
         public string ElementCell { get; set; }
+        public string ElementCoveredCell { get; set; }
         public string ElementText { get; set; }
         public string AttributeName { get; set; }
         public string AttributeCellRepeat { get; set; }
+        public string AttributeRowRepeat { get; set; }
 
         // NameSpaceManager
         public List<NameSpaceItem> NameSpaceItems { get; set; }
@@ -39,9 +41,11 @@ namespace ClassLibraryOds
             ElementTable = "table:table";
             ElementRow = "table:table-row";
             ElementCell = "table:table-cell";
+            ElementCoveredCell = "table:covered-table-cell";
             ElementText = "text:p";
             AttributeName = "table:name";
             AttributeCellRepeat = "table:number-columns-repeated";
+            AttributeRowRepeat = "table:number-rows-repeated";
             ContentFileName = "content.xml";
             NameSpaceItems = new List<NameSpaceItem>();
             NameSpaceItems.Add(new NameSpaceItem() { Prefix = "office", NameSpace= "urn:oasis:names:tc:opendocument:xmlns:office:1.0"});
@@ -165,12 +169,14 @@ namespace ClassLibraryOds
                 {
                     if (nodeTable.Attributes[Setting.AttributeName] == null || nodeTable.Attributes[Setting.AttributeName].Value == sheetname)
                     {
-                        XmlNodeList nodesRow = nodeTable.SelectNodes(Setting.ElementRow, nsmgr);
+                        // Rows may also stand inside header-row and row-group elements.
+                        XmlNodeList nodesRow = nodeTable.SelectNodes(".//" + Setting.ElementRow, nsmgr);
 
                         foreach (XmlNode nodeRow in nodesRow)
                         {
                             string[] bList = new string[]{};
-                            XmlNodeList nodesCell = nodeRow.SelectNodes(Setting.ElementCell, nsmgr);
+                            // The cells hidden by a merge keep their columns.
+                            XmlNodeList nodesCell = nodeRow.SelectNodes(Setting.ElementCell + "|" + Setting.ElementCoveredCell, nsmgr);
 
                             int cel_index = nodesCell.Count - 1;
                             for (int i = nodesCell.Count - 1; i >= 0; i--)
@@ -202,7 +208,18 @@ namespace ClassLibraryOds
                                     bList[j] = classValue; // add many columns if number-columns-repeated is too large
                                 }
                             }
-                            aList.Add(string.Join("\t", bList).TrimEnd('\t').Split('\t'));
+                            string[] cells = string.Join("\t", bList).TrimEnd('\t').Split('\t');
+                            int rowRepeat = 1;
+                            // A row without text stays one row, so a sheet's trailing run of
+                            // empty rows is not expanded.
+                            if ((cells.Length > 1 || cells[0].Length > 0) && nodeRow.Attributes != null && nodeRow.Attributes[Setting.AttributeRowRepeat] != null)
+                            {
+                                rowRepeat = Convert.ToInt32(nodeRow.Attributes[Setting.AttributeRowRepeat].Value);
+                            }
+                            for (int r = 0; r < rowRepeat; r++)
+                            {
+                                aList.Add(cells);
+                            }
                         }
                     }
                 }
