@@ -519,6 +519,10 @@ namespace RALVARIO.DGPArchiveViewer
                 {
                     listitem.SubItems[7].Text = item.ExternalFile;
                 }
+                else
+                {
+                    listitem.SubItems[7].Text = "";
+                }
 
                 return;
             }
@@ -1157,6 +1161,7 @@ namespace RALVARIO.DGPArchiveViewer
                 MessageBox.Show("バックアップファイルが見つかりません。");
             }
 
+            md5.Dispose();
         }
 
         /// <summary>
