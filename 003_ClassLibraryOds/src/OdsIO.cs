@@ -138,26 +138,22 @@ namespace ClassLibraryOds
 
         private string ConvertToTsvValue(string s)
         {
-            string converted = s.Trim('\n','\uFEFF').
-                                    Replace("\n", @"\n").
-                                    Replace("\r", @"\r").
-                                    Replace("\t", @"\t");
-
-            return converted;
+            return s.Trim('\n','\uFEFF').
+                    Replace("\n", @"\n").
+                    Replace("\r", @"\r").
+                    Replace("\t", @"\t");
         }
 
         private string ConvertFromTsvValue(string s)
         {
-            string converted = s.Replace(@"\n", "\n").
-                                    Replace(@"\r", "\r").
-                                    Replace(@"\t", "\t");
-
-            return converted;
+            return s.Replace(@"\n", "\n").
+                    Replace(@"\r", "\r").
+                    Replace(@"\t", "\t");
         }
 
         private List<string[]> GetTableValues(string sheetname, XmlDocument xdoc)
         {
-            List<string[]> aList = new List<string[]>();
+            List<string[]> tableValues = new List<string[]>();
 
             XmlNamespaceManager nsmgr = CreateNameSpaceManager(xdoc);
 
@@ -174,23 +170,23 @@ namespace ClassLibraryOds
 
                         foreach (XmlNode nodeRow in nodesRow)
                         {
-                            string[] bList = new string[]{};
+                            string[] cellValues = new string[]{};
                             // The cells hidden by a merge keep their columns.
                             XmlNodeList nodesCell = nodeRow.SelectNodes(Setting.ElementCell + "|" + Setting.ElementCoveredCell, nsmgr);
 
-                            int cel_index = nodesCell.Count - 1;
+                            int lastCellIndex = nodesCell.Count - 1;
                             for (int i = nodesCell.Count - 1; i >= 0; i--)
                             {
                                 if (nodesCell[i].SelectSingleNode(Setting.ElementText, nsmgr) != null &&
                                     nodesCell[i].SelectSingleNode(Setting.ElementText, nsmgr).InnerText.Length > 0)
                                 {
-                                    cel_index = i;
+                                    lastCellIndex = i;
                                     break;
                                 }
                             }
-                            for (int i = 0; i <= cel_index; i++)
+                            for (int i = 0; i <= lastCellIndex; i++)
                             {
-                                string classValue = "";
+                                string cellValue = "";
                                 int repeat = 1;
                                 if (nodesCell[i].Attributes != null && nodesCell[i].Attributes[Setting.AttributeCellRepeat] != null)
                                 {
@@ -199,16 +195,16 @@ namespace ClassLibraryOds
                                 foreach (XmlNode nodeText in nodesCell[i].SelectNodes(Setting.ElementText, nsmgr))
                                 {
                                     //値の改行は\\nになる
-                                    classValue += "\n" + nodeText.InnerText;
+                                    cellValue += "\n" + nodeText.InnerText;
                                 }
-                                classValue = ConvertToTsvValue(classValue);
-                                Array.Resize(ref bList, bList.Length + repeat);
-                                for (int j = bList.Length - repeat; j < bList.Length; j++)
+                                cellValue = ConvertToTsvValue(cellValue);
+                                Array.Resize(ref cellValues, cellValues.Length + repeat);
+                                for (int j = cellValues.Length - repeat; j < cellValues.Length; j++)
                                 {
-                                    bList[j] = classValue; // add many columns if number-columns-repeated is too large
+                                    cellValues[j] = cellValue; // add many columns if number-columns-repeated is too large
                                 }
                             }
-                            string[] cells = string.Join("\t", bList).TrimEnd('\t').Split('\t');
+                            string[] cells = string.Join("\t", cellValues).TrimEnd('\t').Split('\t');
                             int rowRepeat = 1;
                             // A row without text stays one row, so a sheet's trailing run of
                             // empty rows is not expanded.
@@ -218,17 +214,17 @@ namespace ClassLibraryOds
                             }
                             for (int r = 0; r < rowRepeat; r++)
                             {
-                                aList.Add(cells);
+                                tableValues.Add(cells);
                             }
                         }
                     }
                 }
             }
 
-            return aList;
+            return tableValues;
         }
 
-        private XmlDocument LoadContenXml(string filename)
+        private XmlDocument LoadContentXml(string filename)
         {
             XmlDocument xdoc = new XmlDocument();
             xdoc.XmlResolver = null;
@@ -267,7 +263,7 @@ namespace ClassLibraryOds
         /// <param name="filename">ODS filename</param>
         public void LoadFromODS(string filename)
         {
-            XmlDocument xdoc = LoadContenXml(filename);
+            XmlDocument xdoc = LoadContentXml(filename);
 
             this.Clear();
 
