@@ -738,8 +738,7 @@ namespace RALVARIO.DGPArchiveViewer
                                 break;
                             case 5:
                                 //開始位置
-                                uint offset = x_info.Offset;
-                                ret = offset.CompareTo(y_info.Offset);
+                                ret = x_info.Offset.CompareTo(y_info.Offset);
                                 break;
                             case 6:
                                 //ファイルサイズ
@@ -1282,11 +1281,11 @@ namespace RALVARIO.DGPArchiveViewer
                 this.treeViewDirs.Focus();
             }
 
-            TreeNode curret = GetTreeItemAtDragPosition(e.X, e.Y);
+            TreeNode current = GetTreeItemAtDragPosition(e.X, e.Y);
             if (e.Data.GetDataPresent(DataFormats.FileDrop)
-                && curret != null)
+                && current != null)
             {
-                this.SetStatusTextDropPath(curret);
+                this.SetStatusTextDropPath(current);
 
                 e.Effect = DragDropEffects.Copy;
             }
@@ -1414,8 +1413,7 @@ namespace RALVARIO.DGPArchiveViewer
         private TreeNode GetTreeItemAtDragPosition(int x, int y)
         {
             Point pos = treeViewDirs.PointToClient(new Point(x, y));
-            TreeNode node = treeViewDirs.GetNodeAt(pos);
-            return node;
+            return treeViewDirs.GetNodeAt(pos);
         }
 
         /// <summary>
@@ -1425,7 +1423,7 @@ namespace RALVARIO.DGPArchiveViewer
         {
             if (node.Parent == null)
             {
-                this.toolStripStatusLabel1.Text = string.Format(" ルートフォルダへドロップ", node.FullPath);
+                this.toolStripStatusLabel1.Text = " ルートフォルダへドロップ";
             }
             else
             {
