@@ -515,14 +515,7 @@ namespace RALVARIO.DGPArchiveViewer
                 listitem.SubItems[5].Text = string.Format("0x{0:X}", item.Offset);
                 listitem.SubItems[6].Text = string.Format("{0:n0}", item.FileSize);
 
-                if (item.ExternalFile.Length > 0)
-                {
-                    listitem.SubItems[7].Text = item.ExternalFile;
-                }
-                else
-                {
-                    listitem.SubItems[7].Text = "";
-                }
+                listitem.SubItems[7].Text = item.ExternalFile;
 
                 return;
             }
